@@ -41,8 +41,8 @@ namespace PrilaTia.DynamicBinder
         {
             try
             {
-                // The object is still built with the parameterless constructor; args are passed
-                // only to the separate Constructor call below.
+                // The object is first built with the parameterless constructor; the Constructor
+                // call below then rebuilds it from args and the binder keeps that object.
                 InstanceBinder ib = new InstanceBinder(asm.CreateInstance(InstanceType, true));
                 ib.Constructor(args);
                 return ib;

@@ -22,15 +22,15 @@ namespace PrilaTia.DynamicBinder
         public void Constructor(params object[] args)
         {
             
-            // CreateInstance builds a new object of type t from args. The result is not kept, and
-            // Instance stays the object passed in.
-            t.InvokeMember(null, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.CreateInstance, null, null, args);
+            // CreateInstance builds a new object of type t from args, and it becomes the bound
+            // Instance.
+            Instance = t.InvokeMember(null, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.CreateInstance, null, null, args);
 
 
         }
         public void Constructor()
         {
-            t.InvokeMember(null, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.CreateInstance, null, null, null);
+            Instance = t.InvokeMember(null, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.CreateInstance, null, null, null);
         }
         
         public object CallMethod(string Method, params object[] parameters)
