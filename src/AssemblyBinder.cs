@@ -24,16 +24,17 @@ namespace PrilaTia.DynamicBinder
         {
             try
             {
-                // The true argument makes the type-name lookup case-insensitive. The object is
-                // built with the type's public parameterless constructor.
-                InstanceBinder ib = new InstanceBinder(asm.CreateInstance(InstanceType, true));
+                // The true arguments make a missing type throw TypeLoadException and the type-name
+                // lookup case-insensitive. The object is built with the type's public parameterless
+                // constructor.
+                InstanceBinder ib = new InstanceBinder(Activator.CreateInstance(asm.GetType(InstanceType, true, true)));
                 ib.Constructor();
                 return ib;
             }
-            catch(Exception e)
+            catch(TargetInvocationException e)
             {
                 // Exceptions raised inside reflected calls arrive wrapped, so the inner exception
-                // is rethrown to surface the callee's own error.
+                // is rethrown to surface the callee's own error. Any other exception passes as is.
                 throw e.InnerException;
             }
         }
@@ -43,11 +44,11 @@ namespace PrilaTia.DynamicBinder
             {
                 // The object is first built with the parameterless constructor; the Constructor
                 // call below then rebuilds it from args and the binder keeps that object.
-                InstanceBinder ib = new InstanceBinder(asm.CreateInstance(InstanceType, true));
+                InstanceBinder ib = new InstanceBinder(Activator.CreateInstance(asm.GetType(InstanceType, true, true)));
                 ib.Constructor(args);
                 return ib;
             }
-            catch (Exception ee)
+            catch (TargetInvocationException ee)
             {
                 throw ee.InnerException;
             }
@@ -101,14 +102,15 @@ namespace PrilaTia.DynamicBinder
         }
         public Type GetType(string name)
         {
-            // Unlike the other lookups, this returns null when the name is not found.
+            // Like GetEnum, and unlike the other lookups, this returns null when the name is not
+            // found.
             return asm.GetType(name);
         }
         public Type GetEnum(string EnumName)
         {
             Type t = asm.GetType(EnumName);
-            // A type that exists but is not an enumeration yields null.
-            if (t.IsEnum == false)
+            // A missing type, or one that is not an enumeration, yields null.
+            if (t == null || t.IsEnum == false)
                 return null;
             return t;
         }

@@ -21,6 +21,7 @@ namespace PrilaTia.DynamicBinder.Tests
         {
             Otter otter = Assert.IsType<Otter>(binder.CreateInstance("zoo.OTTER").BoundInstance);
             Assert.Equal("nameless", otter.Name);
+            Assert.Throws<TypeLoadException>(() => binder.CreateInstance("Zoo.Whale"));
         }
 
         [Fact]
@@ -35,6 +36,7 @@ namespace PrilaTia.DynamicBinder.Tests
             Otter otter = (Otter)binder.CreateInstance("Zoo.Otter", "Pip", 3).BoundInstance;
             Assert.Equal("Pip", otter.Name);
             Assert.Equal(3, otter.Age);
+            Assert.Throws<TypeLoadException>(() => binder.CreateInstance("Zoo.Whale", "Pip", 3));
         }
 
         [Fact]
@@ -78,10 +80,11 @@ namespace PrilaTia.DynamicBinder.Tests
         }
 
         [Fact]
-        public void GetEnumGivesTheEnumOrNullForAnotherType()
+        public void GetEnumGivesTheEnumOrNullForAnotherOrMissingType()
         {
             Assert.Equal(typeof(Mood), binder.GetEnum("Zoo.Mood"));
             Assert.Null(binder.GetEnum("Zoo.Otter"));
+            Assert.Null(binder.GetEnum("Zoo.Whale"));
         }
     }
 }
